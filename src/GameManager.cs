@@ -558,13 +558,12 @@ public class GameManager : MonoBehaviour
                 maxTime = 5;
                 break;
             case DOKHOGAME.TRAIN:
-                // TRAIN uses -1 as the time limit; for Input Math the +10 below turns this into 9,
-                // so any check on a negative value would no longer see it.
+                // TRAIN uses -1 as the time limit: untimed, and Input Math adds nothing to it.
                 maxTime = -1;
                 break;
         }       
 
-        if(typeGame == LOAIGAME.INPUTMATH)
+        if(typeGame == LOAIGAME.INPUTMATH && maxTime != -1)
         {
             // Typed answers get ten extra seconds, e.g. EASY gives 25 and HARD gives 15.
             maxTime += 10;
