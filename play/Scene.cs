@@ -155,7 +155,7 @@ public static class Scene
     }
 
     /// <summary>A tap at the named object's point on the screen for one frame, then one second of
-    /// game time; says why when there is nothing to tap.</summary>
+    /// game time; says why when there is nothing to tap there: hidden, or off the screen.</summary>
     public static string Click(string name)
     {
         GameObject obj = Find(name);
@@ -163,11 +163,12 @@ public static class Scene
         {
             return "no " + name + " in the scene";
         }
-        if (!obj.activeInHierarchy)
+        Vector3 point = Camera.main.WorldToScreenPoint(obj.transform.position);
+        if (!obj.activeInHierarchy || point.x < 0f || point.x > Screen.width || point.y < 0f || point.y > Screen.height)
         {
             return name + " is not shown";
         }
-        Engine.Step(Camera.main.WorldToScreenPoint(obj.transform.position));
+        Engine.Step(point);
         Engine.Run(1f - Engine.deltaTime);
         return null;
     }

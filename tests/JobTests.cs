@@ -168,9 +168,9 @@ public class JobTests : PlayTest
         Assert.Equal(-2.4f, Scene.Find("Dog").transform.position.x, 3);
 
         Click("Back", "Easy");
-        Engine.Run(12f);
+        Engine.Run(11f);
         Assert.True(Shown("Question"));
-        Engine.Run(2f);
+        Engine.Run(3f);
         Assert.True(Shown("AskWatchAds"));
 
         Click("Back", "Back", "InputMath", "Hard");

@@ -68,7 +68,8 @@ public abstract class PlayTest : IDisposable
             .First(b => b.activeInHierarchy && b.GetComponent<Answer>().status == status);
     }
 
-    /// <summary>Taps the right answer of the shown question, in whichever mode it is.</summary>
+    /// <summary>Taps the right answer of the shown question, in whichever mode it is, and waits
+    /// until the next one has slid in.</summary>
     protected static void AnswerRight()
     {
         if (Game.curState == STATEGAME.INPUTMATH)
@@ -79,5 +80,6 @@ public abstract class PlayTest : IDisposable
         {
             Click(Choice(RESULT.TRUE).name);
         }
+        Engine.Run(0.5f);
     }
 }
