@@ -196,7 +196,7 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine)
         {
-            Engine.StartCoroutine(this, routine);
+            Engine.Resume(this, routine);
         }
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
@@ -502,12 +502,8 @@ namespace UnityEngine
             }
         }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            Resume(owner, routine);
-        }
-
-        static void Resume(MonoBehaviour owner, IEnumerator routine)
+        /// <summary>Runs the coroutine to its next yield, as StartCoroutine does at once.</summary>
+        internal static void Resume(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine.MoveNext())
             {
