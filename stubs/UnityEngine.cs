@@ -415,7 +415,7 @@ namespace UnityEngine
 
     /// <summary>
     /// The host's side of the engine: the scene's objects and the player loop. Begin wakes every
-    /// active component; each Step is one frame: the tap wakes the UI button under it, then Start
+    /// active component; each Step is one frame: the tap fires the UI button under it, then Start
     /// on each active behaviour before its first Update, Update on active objects, and coroutines
     /// resumed after Update on game time.
     /// </summary>
