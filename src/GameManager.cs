@@ -74,6 +74,8 @@ public class GameManager : MonoBehaviour
     public GameObject parGameOver;
     public GameObject parAskWatchAds;
     public Vector3 posPopup;
+    // True from a right answer until the next question loads; any other state loaded meanwhile clears it.
+    bool isDoiCauMoi;
 
     
 
@@ -348,6 +350,7 @@ public class GameManager : MonoBehaviour
 
     void LoadStateGame()
     {
+        isDoiCauMoi = false;
         switch (curState)
         {
             case STATEGAME.SELECTLOAIGAME:
@@ -654,7 +657,7 @@ public class GameManager : MonoBehaviour
                 }
                 else if(hit.tag == "CauTraLoi")
                 {
-                    if(hit.GetComponent<Answer>().status == RESULT.TRUE)
+                    if(hit.GetComponent<Answer>().status == RESULT.TRUE && !isDoiCauMoi)
                     {
                         AudioManager.share.Correct();
                         curScore++;
@@ -665,8 +668,8 @@ public class GameManager : MonoBehaviour
                         // updated during play, not at the end of the round.
                         ScoreManager.share.SetScoreFromLOAIGAME(typeGame, doKho, curScore);
                         AdsData.share.CheckRequest();
-                        // Waits for the green feedback before building the next question; another
-                        // click during the wait is still handled.
+                        // Waits for the green feedback before building the next question; the right
+                        // answer scores once, while a wrong one during the wait still ends the round.
                         StartCoroutine(DelayLoadState());
                     }
                     else if(hit.GetComponent<Answer>().status == RESULT.FALSE)
@@ -710,7 +713,7 @@ public class GameManager : MonoBehaviour
                         // Submit stays yellow, with no DelayColor reset, because the next question
                         // or popup follows.
                         hit.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = imageYellow;
-                        if (Question.share.CheckInputMathOk())
+                        if (Question.share.CheckInputMathOk() && !isDoiCauMoi)
                         {
                             AudioManager.share.Correct();
                             curScore++;
@@ -719,7 +722,7 @@ public class GameManager : MonoBehaviour
                             ScoreManager.share.SetScoreFromLOAIGAME(typeGame, doKho, curScore); AdsData.share.CheckRequest();
                             StartCoroutine(DelayLoadState());
                         }
-                        else
+                        else if (!isDoiCauMoi)
                         {
                             AudioManager.share.Wrong();
                             Instantiate(effectBad, posInsEffect, Quaternion.identity);
@@ -830,7 +833,10 @@ public class GameManager : MonoBehaviour
 
     IEnumerator DelayLoadState()
     {
+        isDoiCauMoi = true;
         yield return new WaitForSeconds(0.5f);
+        // Back, Space, the clock or a wrong answer loaded another state meanwhile: it stays.
+        if (!isDoiCauMoi) yield break;
         if(typeGame == LOAIGAME.ALLCATEGORIES)
         {
             // Same random pick as in GetState; each correct answer in All Categories rerolls the

@@ -26,6 +26,7 @@ public class TimeManager : MonoBehaviour
         timeCheck = GameManager.share.maxTime;
         DogManager.share.InitDogRun(timeCheck-1);
         txtShowTime.text = string.Empty + (int)timeCheck;
+        lastTimeCheck = Time.time;
         isCheckTime = true;
     }
     public void TatTime()

@@ -58,6 +58,7 @@ public class JobTests : PlayTest
         Click("QuickMathematic", "Easy");
         GameObject right = Choice(RESULT.TRUE);
         Tap(right.name);
+        Tap(right.name);
         Assert.Equal("imageGreen", SpriteOf(right));
         Assert.Equal("SCORE:1", Text("txtScore"));
         Assert.Equal(1, PlayerPrefs.GetInt(StringManager.QuickMathEasy, 0));
@@ -125,7 +126,10 @@ public class JobTests : PlayTest
         Assert.Equal('7', Question.share.strQuestion[Question.share.posStart]);
         Click("Clear");
         Assert.Equal(question, Question.share.strQuestion);
-        AnswerRight();
+        Click(Question.share.res.ToString().Select(d => "Key" + d).ToArray());
+        Tap("Submit");
+        Tap("Submit");
+        Engine.Run(0.5f);
         Assert.Equal("SCORE:1", Text("txtScore"));
         Assert.Contains('?', Question.share.strQuestion);
     }
@@ -141,6 +145,16 @@ public class JobTests : PlayTest
         }
         Assert.Equal("SCORE:12", Text("txtScore"));
         Assert.Equal(12, PlayerPrefs.GetInt(StringManager.AllTheLoaiTrain, 0));
+
+        // Back during the half second before the next question stays on the difficulty screen.
+        while (Game.curState == STATEGAME.INPUTMATH)
+        {
+            AnswerRight();
+        }
+        Tap(Choice(RESULT.TRUE).name);
+        Tap("Back");
+        Engine.Run(1f);
+        Assert.Equal(STATEGAME.SELECTDOKHO, Game.curState);
     }
 
     [Fact]
@@ -170,7 +184,7 @@ public class JobTests : PlayTest
         Click("Back", "Easy");
         Engine.Run(11f);
         Assert.True(Shown("Question"));
-        Engine.Run(3f);
+        Engine.Run(3.5f);
         Assert.True(Shown("AskWatchAds"));
 
         Click("Back", "Back", "InputMath", "Hard");
