@@ -631,14 +631,14 @@ public class GameManager : MonoBehaviour
             Collider2D hit = Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));
             if(hit != null)
             {
-                if(hit.tag == "TheLoaiGame")
+                if(hit.tag == StringManager.tagTheLoaiGame)
                 {
                     AudioManager.share.Click();
                     typeGame = hit.GetComponent<BtnManager>().btn;
                     curState = STATEGAME.SELECTDOKHO;
                     LoadStateGame();
                 }
-                else if(hit.tag == "DoKhoGame")
+                else if(hit.tag == StringManager.tagDoKhoGame)
                 {
                     if(hit.GetComponent<BtnManager>().kho == DOKHOGAME.VIEW)
                     {
@@ -655,7 +655,7 @@ public class GameManager : MonoBehaviour
                         LoadStateGame();
                     }
                 }
-                else if(hit.tag == "CauTraLoi")
+                else if(hit.tag == StringManager.tagCauTraLoi)
                 {
                     if(hit.GetComponent<Answer>().status == RESULT.TRUE && !isDoiCauMoi)
                     {
@@ -692,7 +692,7 @@ public class GameManager : MonoBehaviour
                         LoadStateGame();
                     }
                 }
-                else if(hit.tag == "KeyboardInput")
+                else if(hit.tag == StringManager.tagKeyboard)
                 {
                     if (hit.GetComponent<Answer>().kieuKey == KEYINPUT.DELETE)
                     {
@@ -748,7 +748,7 @@ public class GameManager : MonoBehaviour
                     }
                     
                 } 
-                else if(hit.tag == "XemBangCuuchuong")
+                else if(hit.tag == StringManager.tagCuuChuong)
                 {
                     AudioManager.share.Click();
                     if(hit.GetComponent<BtnManager>().cuuChuong == BTNCUUCHUONG.MOVELEFT)
@@ -760,7 +760,7 @@ public class GameManager : MonoBehaviour
                         BangCuuChuong.share.nhanMoveRight();
                     }
                 }
-                else if(hit.tag == "nutBack")
+                else if(hit.tag == StringManager.tagBtnback)
                 {
                     AudioManager.share.Click();
                     // Back from difficulty goes to the category screen; from any other state it
@@ -775,7 +775,7 @@ public class GameManager : MonoBehaviour
                     }
                     LoadStateGame();
                 }
-                else if(hit.tag == "btnInGameOver")
+                else if(hit.tag == StringManager.tagBtnGameOver)
                 {
                     AudioManager.share.Click();
                     // Retry keeps the category and difficulty but resets score and range before
@@ -784,7 +784,7 @@ public class GameManager : MonoBehaviour
                     curState = GetState();
                     LoadStateGame();
                 }
-                else if(hit.tag == "btnInWatchAds")
+                else if(hit.tag == StringManager.tagBtnWatchAds)
                 {
                     AudioManager.share.Click();
                     if(hit.GetComponent<BtnManager>().chucNangBtn == BTNWATCHADS.XEMADS)

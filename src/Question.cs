@@ -42,7 +42,7 @@ public class Question : MonoBehaviour
     {
         // Wraps only the character at id, replaced by rep, in a mark tag; strQuestion itself is
         // left unchanged. id must be below strQuestion.Length or Substring throws.
-        string str = strQuestion.Substring(0, id) + "<mark=#0B9F1840>" + rep + "</mark>" + strQuestion.Substring(id + 1);
+        string str = strQuestion.Substring(0, id) + StringManager.openMask + rep + StringManager.closeMask + strQuestion.Substring(id + 1);
         transform.GetChild(0).GetComponent<TextMeshPro>().text = str;
     }
     /// <summary>

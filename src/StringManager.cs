@@ -9,7 +9,7 @@ public class StringManager : MonoBehaviour
     public const string tagDoKhoGame = "DoKhoGame";
     public const string tagCauTraLoi = "CauTraLoi";
     /// <summary>
-    /// The same highlight markup that Question.SetHighligh writes inline.
+    /// The highlight markup that Question.SetHighligh writes.
     /// </summary>
     public const string openMask = "<mark=#0B9F1840>";
     public const string closeMask = "</mark>";
